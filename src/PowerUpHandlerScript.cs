@@ -23,9 +23,9 @@ public class PowerUpHandlerScript : MonoBehaviour
 	void ResetPowerUps ()
 	{
 		PlayerPrefs.SetInt ("PowerupHealth", 0);
-		PlayerPrefs.SetInt ("PowerUpGrenade", 0);
-		PlayerPrefs.SetInt ("PowerUpMissile", 0);
-		PlayerPrefs.SetInt ("PowerUpArmor", 0);
+		PlayerPrefs.SetInt ("PowerupGrenade", 0);
+		PlayerPrefs.SetInt ("PowerupMissile", 0);
+		PlayerPrefs.SetInt ("PowerupArmor", 0);
 	}
 
 	public void UpdateCoins ()
@@ -46,8 +46,7 @@ public class PowerUpHandlerScript : MonoBehaviour
 			totalCoins -= itemCost;
 			// Coins are saved straight away so the purchase persists.
 			PlayerPrefs.SetInt ("TotalCoins", totalCoins);
-			// The key is "Powerup" plus the name, so the name needs to match the casing of the
-			// keys reset above.
+			// The key is "Powerup" plus the name, the key that ResetPowerUps sets back to 0.
 			PlayerPrefs.SetInt ("Powerup" + thisItem, 1);
 			UpdateCoins ();
 			// Index is 1-based; child 0 of the button is hidden once bought.

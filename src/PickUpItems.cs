@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// On the interact button: InteractScript hands it what is in reach, the door a key opens and what a
+/// door lets out.
+/// </summary>
+public class PickUpItems : MonoBehaviour
+{
+    public GameObject objectToPick, door, objectToGetOut;
+
+    public void PickUp()
+    {
+        objectToPick.SetActive(false);
+        if (door)
+        {
+            door.GetComponent<InteractScript>().isKey = true;
+        }
+        if (objectToGetOut)
+        {
+            objectToGetOut.SetActive(true);
+        }
+        // Cleared so the next zone's values don't mix with these.
+        door = null;
+        objectToGetOut = null;
+        gameObject.SetActive(false);
+    }
+}
