@@ -50,8 +50,8 @@ public class PickUpItem : MonoBehaviour
 		while (incCount <= IncAmount)
 		{
 			yield return new WaitForSeconds (0.02f);
-			player.GetComponent<Health> ().health += incHealthCount; // Increment health count
-			if (player.GetComponent<Health> ().health >= 100)
+			player.GetComponent<TPSA_PlayerController> ().Health += incHealthCount; // Increment health count
+			if (player.GetComponent<TPSA_PlayerController> ().Health >= 100)
 			{
 
 				break;

@@ -19,9 +19,14 @@ public class PickUpItems : MonoBehaviour
         {
             objectToGetOut.SetActive(true);
         }
-        // Cleared so the next zone's values don't mix with these.
+        gameObject.SetActive(false);
+    }
+
+    // The button is hidden on a press and on leaving a zone: cleared then, so the next zone's values
+    // don't mix with these.
+    void OnDisable()
+    {
         door = null;
         objectToGetOut = null;
-        gameObject.SetActive(false);
     }
 }

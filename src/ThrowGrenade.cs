@@ -37,7 +37,7 @@ public class ThrowGrenade : MonoBehaviour
 
     void Throw()
     {
-        Health ponitHealth = target.GetComponent<Health>();
+        TPSA_PlayerController ponitHealth = target.GetComponent<TPSA_PlayerController>();
         if (GetComponent<Health>().die || ponitHealth.die)
         {
             UpdateAnimation(false);

@@ -27,7 +27,7 @@ public class VehicleAttackWithFollow : MonoBehaviour {
 	public GameObject description, healthPivot;
 
 
-	private bool startAttack, destroyed;
+	private bool startAttack;
 	private float time;
 	private bool canThrow = true; 
 	private bool canMove = true;
@@ -59,7 +59,7 @@ public class VehicleAttackWithFollow : MonoBehaviour {
 		else if(canMove)
 		ReachDestination ();
 		else{
-			if(startAttack && !destroyed)
+			if(startAttack && !healthController.dead)
 			AttackStarted ();
 		}
 

@@ -152,7 +152,7 @@ public class GameplayTests : SceneTest
 	[Fact]
 	public void GrenadierThrowsOnceAThrowAndStopsWhenEitherSideIsDead()
 	{
-		var target = Add<Health>("Target", null, 10f);
+		var target = Player(10f);
 		var grenadier = Obj("Grenadier");
 		var anim = grenadier.AddComponent<Animator>();
 		var health = grenadier.AddComponent<Health>();
@@ -193,7 +193,7 @@ public class GameplayTests : SceneTest
 		Run(0.02f);
 		Assert.False(anim.GetBool("launch"));
 		anim.SetBool("run", false);
-		target.die = true;
+		target.GetComponent<ApplyDamage>().CreateDamage(new TPSA_Damage { Damage = 100f });
 		Run(0.02f);
 		Assert.False(anim.GetBool("launch"));
 		thrower.ReceiveDamage(new TPSA_Damage { Damage = 30f });
@@ -254,6 +254,7 @@ public class GameplayTests : SceneTest
 
 		vehicle = Vehicle(manager, player.transform);
 		vehicle.canFollow = false;
+		vehicle.weapon.name = "Rocket";
 		vehicle.destination = Obj("Destination", null, 6f).transform;
 		vehicle.from = Obj("From", null, 6f).transform;
 		vehicle.to = Obj("To", null, 6f, 6f).transform;
@@ -264,6 +265,12 @@ public class GameplayTests : SceneTest
 		Assert.True(vehicle.weaponIndicator.activeSelf);
 		Run(1.2f);
 		Assert.Equal(6f, vehicle.from.position.y);
+
+		vehicle.tag = "house";
+		vehicle.CreateDamage(new TPSA_Damage { Damage = 100f });
+		Destroy(GameObject.Find("Rocket(Clone)"));
+		Run(10f);
+		Assert.True(vehicle && !GameObject.Find("Rocket(Clone)"));
 	}
 
 	[Fact]
@@ -377,25 +384,28 @@ public class GameplayTests : SceneTest
 	}
 
 	[Fact]
-	public void HealthPickupAddsHealthOnceUpToItsAmountOrAHundred()
+	public void HealthPickupHealsThePlayerOnceUpToItsAmountOrAHundred()
 	{
 		var player = Player(20f);
-		var health = player.GetComponent<Health>();
-		health.health = 50f;
+		var damage = player.GetComponent<ApplyDamage>();
+		Run(0.02f);
+		damage.CreateDamage(new TPSA_Damage { Damage = 50f });
 		PickUpItem small = Medkit(0f, 3), large = Medkit(40f, 30);
-		Walk(player, 0f);
-		Assert.True(small.GetComponent<AudioSource>().isPlaying && !small.GetComponent<MeshRenderer>().enabled);
-		Run(0.2f);
-		Assert.Equal(53f, health.health);
-		Walk(player, 20f);
-		Walk(player, 0f);
-		Run(0.2f);
-		Assert.Equal(53f, health.health);
-
-		health.health = 98f;
 		Walk(player, 40f);
+		Assert.True(large.GetComponent<AudioSource>().isPlaying && !large.GetComponent<MeshRenderer>().enabled);
+		Run(1f);
+		Assert.Equal(80f, player.Health);
+		Walk(player, 20f);
+		Walk(player, 40f);
+		Run(1f);
+		Assert.Equal(80f, player.Health);
+		damage.CreateDamage(new TPSA_Damage { Damage = 25f });
+		Assert.Equal(0.55f, damage.healthBar.value, 3);
+
+		player.Health = 98f;
+		Walk(player, 0f);
 		Run(0.2f);
-		Assert.Equal(100f, health.health);
+		Assert.Equal(100f, player.Health);
 		Run(5f);
 		Assert.True(small == null && large == null);
 	}
@@ -432,9 +442,18 @@ public class GameplayTests : SceneTest
 		Assert.True(button.gameObject.activeSelf && button.objectToPick == key.gameObject && button.door == door.gameObject);
 		Walk(player, 20f);
 		Assert.False(button.gameObject.activeSelf);
+		InteractScript cage = Interact("Cage", -10f, button, manager), gate = Interact("Gate", 30f, button, manager), shed = Interact("Shed", 40f, button, manager);
+		cage.isDoor = gate.isDoor = shed.isDoor = true;
+		cage.isDoorLocked = shed.isDoorLocked = false;
+		cage.objectToTakeOut = Obj("Brother", active: false);
+		Walk(player, 40f);
+		button.PickUp();
+		Assert.True(!shed.gameObject.activeSelf && !door.isKey);
+		Walk(player, -10f);
+		Walk(player, 20f);
 		Walk(player, 10f);
 		button.PickUp();
-		Assert.True(!key.gameObject.activeSelf && door.isKey && !button.gameObject.activeSelf);
+		Assert.True(!key.gameObject.activeSelf && door.isKey && !button.gameObject.activeSelf && !cage.objectToTakeOut.activeSelf);
 
 		Walk(player, 20f);
 		Walk(player, 0f);
@@ -442,14 +461,9 @@ public class GameplayTests : SceneTest
 		button.PickUp();
 		Assert.False(door.gameObject.activeSelf);
 
-		InteractScript cage = Interact("Cage", -10f, button, manager), gate = Interact("Gate", 30f, button, manager);
-		cage.isDoor = gate.isDoor = true;
-		cage.isDoorLocked = false;
-		cage.objectToTakeOut = Obj("Brother", active: false);
 		Walk(player, -10f);
 		button.PickUp();
 		Assert.True(!cage.gameObject.activeSelf && cage.objectToTakeOut.activeSelf);
-		Assert.True(button.door == null && button.objectToGetOut == null);
 
 		PlayerPrefs.SetInt("level", 2);
 		Walk(player, 30f);
@@ -608,12 +622,13 @@ public class GameplayTests : SceneTest
 	public void PointerFollowsTheFirstDestinationLeftAndHidesWhenNoneIs()
 	{
 		var manager = Manager();
-		GameObject first = Obj("Destination1", null, 10f), second = Obj("Destination2", null, -10f);
-		manager.destinations.AddRange(new[] { first.transform, second.transform });
 		var pointer = Add<FollowTarget>("Pointer");
 		var arrow = Obj("Arrow", pointer.gameObject, active: false);
 		pointer.GameManager = manager.gameObject;
 		pointer.destinationLight = Obj("Light", active: false);
+		Assert.DoesNotContain("Exception", Log(() => Run(0.02f)));
+		GameObject first = Obj("Destination1", null, 10f), second = Obj("Destination2", null, -10f);
+		manager.destinations.AddRange(new[] { first.transform, second.transform });
 		Run(0.02f);
 		Assert.True(arrow.activeSelf && pointer.destinationLight.activeSelf && pointer.Target == first.transform);
 		Assert.Equal(10f, pointer.destinationLight.transform.position.x);

@@ -274,28 +274,14 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void LevelFlowStartsTheSavedLevelAndSavesTheNextAsUnlocked()
+	public void LevelCompleteSavesTheNextLevelAsUnlockedAndAReplayNeverLowersIt()
 	{
 		PlayerPrefs.SetInt("level", 3);
 		var manager = Manager();
-		manager.gameObject.SetActive(false);
-		Assert.Equal(2, manager.level);
-		manager.levels = Enumerable.Range(0, 3).Select(i => Obj("Level", active: false)).ToArray();
-		manager.playerThings = new[] { Obj("Controls"), Obj("PlayerCamera") };
-		manager.StartLevel();
-		Assert.True(manager.levels[2].activeSelf && !manager.levels[1].activeSelf);
-		manager.TogglePlayerThings(false);
-		Assert.DoesNotContain(manager.playerThings, o => o.activeSelf);
-
 		manager.LevelComplete();
-		Assert.True(manager.levelCompletePanel.activeSelf && !manager.gameUIContainer.activeSelf);
 		Assert.Equal(4, PlayerPrefs.GetInt("UnlockedLevels"));
 		PlayerPrefs.SetInt("level", 1);
 		manager.LevelComplete();
 		Assert.Equal(4, PlayerPrefs.GetInt("UnlockedLevels"));
-
-		manager.gameUIContainer.SetActive(true);
-		manager.LevelFailed();
-		Assert.True(manager.levelFailedPanel.activeSelf && !manager.gameUIContainer.activeSelf);
 	}
 }

@@ -107,7 +107,7 @@ namespace UnityEngine
         }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute { }
@@ -152,6 +152,7 @@ namespace UnityEngine
             }
             else if (was && !value)
             {
+                PlayerLoop.Sleep(this);
                 // Deactivating an object stops the coroutines of everything under it.
                 PlayerLoop.routines.RemoveAll(r => !r.owner.gameObject.activeInHierarchy);
             }
@@ -225,7 +226,6 @@ namespace UnityEngine
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
         public T GetComponentInParent<T>()
         {

@@ -11,7 +11,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
         public Transform transform => collider ? collider.transform : null;
     }
@@ -21,7 +20,7 @@ namespace UnityEngine
         public Collider collider;
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse, VelocityChange }
 
     public class Collider : Component
     {
@@ -89,7 +88,7 @@ namespace UnityEngine
                 bool inside = origin.x > min.x && origin.x < max.x && origin.y > min.y && origin.y < max.y && origin.z > min.z && origin.z < max.z;
                 if (near <= far && !inside && near < hitInfo.distance)
                 {
-                    hitInfo = new RaycastHit { collider = c, distance = near, point = origin + dir * near };
+                    hitInfo = new RaycastHit { collider = c, distance = near };
                 }
             }
             return hitInfo.collider;
@@ -114,7 +113,7 @@ namespace UnityEngine
         {
             if (!isKinematic)
             {
-                velocity = velocity + (mode == ForceMode.Force || mode == ForceMode.Acceleration ? force * 0.02f : force);
+                velocity = velocity + (mode == ForceMode.Force ? force * 0.02f : force);
             }
         }
 

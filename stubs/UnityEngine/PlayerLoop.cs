@@ -172,6 +172,22 @@ namespace UnityEngine
             }
         }
 
+        // OnDisable for the enabled scripts that an object turned off takes down with it.
+        internal static void Sleep(GameObject g)
+        {
+            foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().Where(b => b.enabled).ToArray())
+            {
+                Call(b, "OnDisable");
+            }
+            foreach (Transform child in g.transform)
+            {
+                if (child.gameObject.activeSelf)
+                {
+                    Sleep(child.gameObject);
+                }
+            }
+        }
+
         internal static void DestroyNow(Object obj)
         {
             if (obj.isDestroyed)

@@ -71,7 +71,14 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
-        public void LookAt(Transform target) => rotation = Quaternion.LookRotation(target.position - position);
+        // A target that is null or destroyed leaves the rotation as it is, as in Unity.
+        public void LookAt(Transform target)
+        {
+            if (target)
+            {
+                rotation = Quaternion.LookRotation(target.position - position);
+            }
+        }
         public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
     }
