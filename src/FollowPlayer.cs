@@ -115,6 +115,8 @@ public class FollowPlayer : MonoBehaviour {
 			 */
 			else if (!isAttacked) {
 				StopFollowing (false);
+				// Back to the waypoint patrol, where there are waypoints.
+				canPatrol = wps != null;
 			}
 			else {
 				Follow ();
@@ -181,8 +183,8 @@ public class FollowPlayer : MonoBehaviour {
 		agent.SetDestination (target.position);
 		agent.Resume ();
 		transform.LookAt(target);
-		ToggleAlertness (4f, false, "walk");
-		ToggleAlertness (4f, true, "run");
+		ToggleAlertness (runSpeed, false, "walk");
+		ToggleAlertness (runSpeed, true, "run");
 		canPatrol = false;
 		canFollowPlayer = true;
 	}

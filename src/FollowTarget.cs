@@ -23,9 +23,8 @@ public class FollowTarget : MonoBehaviour
 		ScriptManager manager = GameManager.GetComponent<ScriptManager>();
 		if (manager.destinations.Count > 0)
 		{
-			// Only one null entry is dropped per frame, so a run of destroyed destinations is
-			// cleared over several frames.
-			if (manager.destinations[0] == null)
+			// Every destroyed destination at the front is dropped, so the first one left is live.
+			while (manager.destinations.Count > 0 && manager.destinations[0] == null)
 			{
 				manager.destinations.RemoveAt(0);
 			}

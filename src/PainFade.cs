@@ -24,7 +24,8 @@ public class PainFade : MonoBehaviour
 
 		// Layer 14 is the uiPainSplash layer that the GUI draws.
 		painFadeObj.layer = 14; //Sets the uiPainSplash Layer for GUI
-		painFadeObj.AddComponent<GUITexture>();
+		if (!painFadeObj.GetComponent<GUITexture>())
+			painFadeObj.AddComponent<GUITexture>();
 		// GUITexture positions are in viewport units: 0.5, 0.5 is screen centre, and a large z
 		// keeps it in front.
 		painFadeObj.transform.position = new Vector3 (0.5f, 0.5f, 1000);
@@ -38,7 +39,8 @@ public class PainFade : MonoBehaviour
 		fadeTexture.SetPixel(0,0,color);
 		fadeTexture.Apply();
 		painFadeObj.layer = 14; //Sets the uiPainSplash Layer for GUI
-		painFadeObj.AddComponent<GUITexture>();
+		if (!painFadeObj.GetComponent<GUITexture>())
+			painFadeObj.AddComponent<GUITexture>();
 		painFadeObj.transform.position = new Vector3 (0.5f, 0.5f, 1000);
 
 		painFadeObj.GetComponent<GUITexture>().texture = fadeTexture;
@@ -62,7 +64,7 @@ public class PainFade : MonoBehaviour
 		if (destroyTexture)
 			Destroy(GetComponent<GUITexture>().texture);
 
-		// This overload disables the object so it can be enabled again; OnEnable then adds another
+		// This overload disables the object so it can be enabled again; OnEnable then reuses its
 		// GUITexture.
 		gameObject.SetActive (false); //Disables this object when Fade is complete
 

@@ -47,7 +47,7 @@ public class PickUpItem : MonoBehaviour
 		int incCount = 1;
 		// Adds 1 health every 0.02 seconds: IncAmount 30 gives about 0.6 seconds, and it stops
 		// once health reaches 100.
-		while (incCount <= IncAmount)
+		while (incCount <= IncAmount && player.GetComponent<TPSA_PlayerController> ().Health < 100)
 		{
 			yield return new WaitForSeconds (0.02f);
 			player.GetComponent<TPSA_PlayerController> ().Health += incHealthCount; // Increment health count

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Welradex.AI;
 using LowPolyRaceGame.Core;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Offers the takedown only when the player enters the zone already crouched; crouching after
@@ -28,6 +29,8 @@ public class TakeDownTrigger : MonoBehaviour
             if (other.GetComponent<TPSA_PlayerController>().IsCrouched && !isTriggered)
             {
                 btnTackle.SetActive(true);
+                // A takedown hid the shared button's image: shown again with the button.
+                btnTackle.GetComponent<Image>().enabled = true;
                 takeDown.player = player;
                 takeDown.police = police;
                 takeDown.objectToOpen = currentObject;

@@ -63,7 +63,7 @@ public class VehicleAttackWithFollow : MonoBehaviour {
 			AttackStarted ();
 		}
 
-		if(startAttack)
+		if(startAttack && !healthController.dead)
 		InterpolateHelicopter ();
 
 		if(healthPivot != null)

@@ -35,6 +35,9 @@ public class GameplayTests : SceneTest
 		player.transform.position = new Vector3(10f, 0f, 0f);
 		Run(0.1f);
 		Assert.True(anim.GetBool("run") && !soldier.canPatrol);
+		Walk(player, 30f);
+		Assert.True(soldier.canPatrol);
+		Walk(player, 10f);
 		Run(3f);
 		Assert.True(soldier.startAttack && anim.GetBool("sword"));
 		player.die = true;
@@ -269,8 +272,9 @@ public class GameplayTests : SceneTest
 		vehicle.tag = "house";
 		vehicle.CreateDamage(new TPSA_Damage { Damage = 100f });
 		Destroy(GameObject.Find("Rocket(Clone)"));
+		float at = vehicle.transform.position.y;
 		Run(10f);
-		Assert.True(vehicle && !GameObject.Find("Rocket(Clone)"));
+		Assert.True(vehicle && !GameObject.Find("Rocket(Clone)") && vehicle.transform.position.y == at);
 	}
 
 	[Fact]
@@ -524,6 +528,9 @@ public class GameplayTests : SceneTest
 	{
 		var zone = TakeDownZone(out TPSA_PlayerController player, out FollowPlayer police);
 		var tackle = zone.btnTackle.GetComponent<TakeDownAttack>();
+		var next = Zone("Zone2", 40f).gameObject.AddComponent<TakeDownTrigger>();
+		next.btnTackle = zone.btnTackle;
+		next.player = player.transform;
 		Walk(player, 0f);
 		Assert.False(zone.btnTackle.activeSelf);
 		Walk(player, 20f);
@@ -542,6 +549,8 @@ public class GameplayTests : SceneTest
 		Assert.True(police.GetComponent<Health>().die && zone.btnTackle.activeSelf && !zone.currentObject.activeSelf);
 		Run(3f);
 		Assert.True(zone.currentObject.activeSelf && zone == null);
+		Walk(player, 40f);
+		Assert.True(tackle.GetComponent<Image>().enabled);
 
 		zone = TakeDownZone(out player, out police);
 		zone.btnTackle.SetActive(true);
