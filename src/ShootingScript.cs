@@ -30,15 +30,13 @@ public class ShootingScript : MonoBehaviour
 
     public void DoShooting(Transform target)
     {
-        Vector3 distance = target.position - transform.position;
-        // Despite its name this is the ray's start point; the direction is the vector from this
-        // object to the target, cast from rayOrigin.
-        Vector3 rayDir = rayOrigin.position;
-        Debug.DrawRay(rayDir, distance, Color.red);
+        Vector3 direction = target.position - transform.position;
+        Vector3 rayStart = rayOrigin.position;
+        Debug.DrawRay(rayStart, direction, Color.red);
         RaycastHit hit;
         // Anything nearer than shootingRange along the line blocks the shot, so cover stops damage
         // but still draws muzzle flash and bullets toward it.
-        if (Physics.Raycast(rayDir, distance, out hit, shootingRange))
+        if (Physics.Raycast(rayStart, direction, out hit, shootingRange))
         {
             if (hit.transform.root.CompareTag("Player"))
             {

@@ -37,8 +37,8 @@ public class ThrowGrenade : MonoBehaviour
 
     void Throw()
     {
-        TPSA_PlayerController ponitHealth = target.GetComponent<TPSA_PlayerController>();
-        if (GetComponent<Health>().die || ponitHealth.die)
+        TPSA_PlayerController pController = target.GetComponent<TPSA_PlayerController>();
+        if (GetComponent<Health>().die || pController.die)
         {
             UpdateAnimation(false);
             return;

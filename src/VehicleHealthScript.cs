@@ -60,8 +60,8 @@ public class VehicleHealthScript : MonoBehaviour {
 	}
 
 	void InstantiateExplosionFx(){
-		GameObject bloodFx = Instantiate (explosionFx, transform.position, Quaternion.identity) as GameObject;
-		bloodFx.transform.parent = transform;
+		GameObject explosion = Instantiate (explosionFx, transform.position, Quaternion.identity) as GameObject;
+		explosion.transform.parent = transform;
 	}
 
 	 void InstantiateSound(){
