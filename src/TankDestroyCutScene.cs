@@ -48,6 +48,6 @@ public class TankDestroyCutScene : MonoBehaviour
     }
 
     void CreateExplosion() {
-        GameObject g = Instantiate(explosive, door.transform.position,Quaternion.identity);
+        Instantiate(explosive, door.transform.position,Quaternion.identity);
     }
 }

@@ -148,7 +148,7 @@ public class VehicleAttackWithFollow : MonoBehaviour {
 	{
 		// weapon acts as a template. Each missile is a copy launched from the template's current
 		// pose.
-		GameObject missile = (GameObject)Instantiate (weapon, weapon.transform.position, weapon.transform.rotation);
+		GameObject missile = Instantiate (weapon, weapon.transform.position, weapon.transform.rotation);
 
 		missile.SetActive (true);
 

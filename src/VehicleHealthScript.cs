@@ -60,12 +60,12 @@ public class VehicleHealthScript : MonoBehaviour {
 	}
 
 	void InstantiateExplosionFx(){
-		GameObject explosion = Instantiate (explosionFx, transform.position, Quaternion.identity) as GameObject;
+		GameObject explosion = Instantiate (explosionFx, transform.position, Quaternion.identity);
 		explosion.transform.parent = transform;
 	}
 
 	 void InstantiateSound(){
-		GameObject expSound = Instantiate (explosionFxSound, transform.position, Quaternion.identity) as GameObject;
+		GameObject expSound = Instantiate (explosionFxSound, transform.position, Quaternion.identity);
 		Destroy (expSound, 2.0f);
 	}
 
